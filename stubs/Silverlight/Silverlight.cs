@@ -2,8 +2,16 @@
 // which no registry serves. It holds only what the page, App, Page.xaml and the host call. Nothing is drawn:
 // what would change on screen is printed as "name.Property = value".
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using System.Xml.Linq;
 
 namespace System.Windows
 {
@@ -58,6 +66,8 @@ namespace System.Windows
         public List<DependencyObject> Resources { get; } = new List<DependencyObject>();
 
         public event RoutedEventHandler Loaded;
+
+        internal void OnLoaded() => Loaded?.Invoke(this, new RoutedEventArgs());
     }
 
     public class StartupEventArgs : EventArgs { }
@@ -74,7 +84,76 @@ namespace System.Windows
 
         public event StartupEventHandler Startup;
 
-        public static void LoadComponent(object component, Uri resourceLocator) { }
+        internal void OnStartup() => Startup?.Invoke(this, new StartupEventArgs());
+
+        static readonly Dictionary<string, Type> types = typeof(Application).Assembly.GetExportedTypes().ToDictionary(t => t.Name);
+
+        // The XAML loader: Page.xaml is embedded in the component's assembly under its file name.
+        public static void LoadComponent(object component, Uri resourceLocator)
+        {
+            var name = Path.GetFileName(resourceLocator.OriginalString);
+            using (var xaml = component.GetType().Assembly.GetManifestResourceStream(name))
+            {
+                Build(XElement.Load(xaml), component, new Dictionary<string, DependencyObject>(), component);
+            }
+        }
+
+        static object Build(XElement element, object component, Dictionary<string, DependencyObject> scope, object made = null)
+        {
+            var item = (DependencyObject)(made ?? Activator.CreateInstance(types[element.Name.LocalName]));
+            var type = item.GetType();
+            item.Scope = scope;
+            foreach (var attribute in element.Attributes().Where(a => !a.IsNamespaceDeclaration && a.Name.LocalName != "Class"))
+            {
+                string name = attribute.Name.LocalName, text = attribute.Value;
+                int dot = name.IndexOf('.');
+                var handler = type.GetEvent(name);
+                var property = type.GetProperty(name);
+                if (name == "Name")
+                {
+                    scope[item.Name = text] = item;
+                }
+                else if (dot > 0)
+                {
+                    var attached = (DependencyProperty)types[name.Substring(0, dot)].GetField(name.Substring(dot + 1) + "Property").GetValue(null);
+                    item.SetValue(attached, FromText(text, attached.Type));
+                }
+                else if (handler != null)
+                {
+                    var method = component.GetType().GetMethod(text, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    handler.AddEventHandler(item, Delegate.CreateDelegate(handler.EventHandlerType, component, method));
+                }
+                else if (property != null)
+                {
+                    property.SetValue(item, FromText(text, property.PropertyType));
+                }
+                else
+                {
+                    throw new InvalidOperationException("Unknown attribute " + name + " on " + element.Name.LocalName);
+                }
+            }
+            foreach (var child in element.Elements())
+            {
+                int dot = child.Name.LocalName.IndexOf('.');
+                var property = dot > 0 ? type.GetProperty(child.Name.LocalName.Substring(dot + 1)) : type.GetProperty("Children") ?? type.GetProperty("Content");
+                foreach (var value in dot > 0 ? child.Elements() : new[] { child })
+                {
+                    var built = Build(value, component, scope);
+                    if (property.GetValue(item) is IList list)
+                    {
+                        list.Add(built);
+                    }
+                    else
+                    {
+                        property.SetValue(item, built);
+                    }
+                }
+            }
+            return item;
+        }
+
+        static object FromText(string text, Type type) =>
+            type == typeof(TimeSpan) ? TimeSpan.Parse(text, CultureInfo.InvariantCulture) : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
     }
 }
 
@@ -115,7 +194,8 @@ namespace System.Windows.Controls
 
         public double FontSize { get; set; } = 11;
 
-        public double ActualWidth => 0;
+        // Nothing lays text out here: a glyph is taken as half the font size wide.
+        public double ActualWidth => Text.Length * FontSize / 2;
     }
 }
 
@@ -158,7 +238,15 @@ namespace System.Windows.Media.Imaging
 {
     public class BitmapImage : ImageSource
     {
-        public void SetSource(Stream streamSource) { }
+        string source;
+
+        public void SetSource(Stream streamSource)
+        {
+            streamSource.CopyTo(Stream.Null);
+            source = Path.GetFileName((streamSource as FileStream)?.Name);
+        }
+
+        public override string ToString() => source;
     }
 }
 
@@ -240,6 +328,78 @@ namespace System.Net
     {
         public event OpenReadCompletedEventHandler OpenReadCompleted;
 
-        public void OpenReadAsync(Uri address, object userToken) { }
+        // Reads the file under the site of origin that the relative address names.
+        public void OpenReadAsync(Uri address, object userToken) => Silverlight.Host.Post(TimeSpan.Zero, () =>
+        {
+            Stream result = null;
+            Exception error = null;
+            try
+            {
+                result = File.OpenRead(new Uri(Silverlight.Host.Site, address).LocalPath);
+            }
+            catch (Exception e)
+            {
+                error = e;
+            }
+            OpenReadCompleted?.Invoke(this, new OpenReadCompletedEventArgs(result, error, userToken));
+        });
+    }
+}
+
+namespace Silverlight
+{
+    // Stand-in for the browser plug-in: it starts the application and runs one queue of timed work on one thread.
+    public static class Host
+    {
+        static readonly List<(TimeSpan Due, long Order, Action Work)> queue = new List<(TimeSpan, long, Action)>();
+        static TimeSpan now;
+        static long posted;
+        internal static Uri Site;
+
+        public static void Start(Application app, string siteOfOrigin)
+        {
+            queue.Clear();
+            now = TimeSpan.Zero;
+            Site = new Uri(siteOfOrigin);
+            app.OnStartup();
+            RaiseLoaded(app.RootVisual);
+        }
+
+        static void RaiseLoaded(object element)
+        {
+            if (element is UserControl control)
+            {
+                RaiseLoaded(control.Content);
+            }
+            if (element is Panel panel)
+            {
+                panel.Children.ForEach(RaiseLoaded);
+            }
+            (element as FrameworkElement)?.OnLoaded();
+        }
+
+        internal static void Post(TimeSpan delay, Action work) => queue.Add((now + delay, posted++, work));
+
+        // Runs the work that falls due within span, in virtual time or, for the example, in real time.
+        public static void Run(TimeSpan span, bool realTime)
+        {
+            var end = now + span;
+            while (true)
+            {
+                var next = queue.Where(w => w.Due <= end).OrderBy(w => w.Due).ThenBy(w => w.Order).FirstOrDefault();
+                var until = next.Work == null ? end : next.Due;
+                if (realTime && until > now)
+                {
+                    Thread.Sleep(until - now);
+                }
+                now = until;
+                if (next.Work == null)
+                {
+                    return;
+                }
+                queue.Remove(next);
+                next.Work();
+            }
+        }
     }
 }
