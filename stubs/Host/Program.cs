@@ -9,9 +9,9 @@ Host.Start(new App(), AppContext.BaseDirectory);
 var line = Task.Run(Console.ReadLine);
 while (!line.IsCompleted || line.Result != null)
 {
-    Host.Run(TimeSpan.FromMilliseconds(50), true);
     if (line.IsCompleted)
     {
         line = Task.Run(Console.ReadLine);
     }
+    Host.Run(TimeSpan.FromMilliseconds(50), true);
 }
