@@ -38,4 +38,15 @@ public class JobTests
         var label = Find<TextBlock>("labelText");
         Assert.Equal(Find<Canvas>("rightWall").Width / 2 - label.ActualWidth / 2, (double)label.GetValue(Canvas.LeftProperty));
     }
+
+    [Fact]
+    public void SlideshowShowsTheNextPhotoEachPeriodAndWrapsAfterFifteen()
+    {
+        Host.Run(TimeSpan.FromSeconds(6), false);
+        Assert.Equal("Crescent Glacier, Mt. Adams - June 14th, 2007", Find<TextBlock>("labelText").Text);
+        Assert.Same(Find<ImageBrush>("imageBrush01").ImageSource, Find<ImageBrush>("displayImage").ImageSource);
+        Host.Run(TimeSpan.FromSeconds(75), false);
+        Assert.Equal("My eyes are an ocean in which my dreams are reflected.", Find<TextBlock>("labelText").Text);
+        Assert.Same(Find<ImageBrush>("imageBrush00").ImageSource, Find<ImageBrush>("displayImage").ImageSource);
+    }
 }

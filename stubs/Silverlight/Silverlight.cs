@@ -33,7 +33,7 @@ namespace System.Windows
 
         public object GetValue(DependencyProperty dp) => values.TryGetValue(dp, out var value) ? value : null;
 
-        public object FindName(string name) => Scope != null && Scope.TryGetValue(name, out var found) ? found : null;
+        public object FindName(string name) => Scope.TryGetValue(name, out var found) ? found : null;
 
         internal void Show(string property, object value)
         {
@@ -269,11 +269,29 @@ namespace System.Windows.Media.Animation
 
         public List<Timeline> Children { get; } = new List<Timeline>();
 
+        int runs;
+
         public event EventHandler Completed;
 
-        public void Begin() { }
+        // Completes after its Duration (if none, its longest child's): each animation's target takes To.
+        public void Begin()
+        {
+            int run = ++runs;
+            Silverlight.Host.Post(Duration > TimeSpan.Zero ? Duration : Children.Max(c => c.Duration), () =>
+            {
+                if (run == runs)
+                {
+                    foreach (DoubleAnimation animation in Children)
+                    {
+                        var target = FindName((string)animation.GetValue(TargetNameProperty));
+                        target.GetType().GetProperty((string)animation.GetValue(TargetPropertyProperty)).SetValue(target, animation.To);
+                    }
+                    Completed?.Invoke(this, EventArgs.Empty);
+                }
+            });
+        }
 
-        public void Stop() { }
+        public void Stop() => runs++;
     }
 }
 
@@ -312,14 +330,7 @@ namespace System.Net
         internal OpenReadCompletedEventArgs(Stream result, Exception error, object userState)
             : base(error, false, userState) { this.result = result; }
 
-        public Stream Result
-        {
-            get
-            {
-                RaiseExceptionIfNecessary();
-                return result;
-            }
-        }
+        public Stream Result { get { RaiseExceptionIfNecessary(); return result; } }
     }
 
     public delegate void OpenReadCompletedEventHandler(object sender, OpenReadCompletedEventArgs e);
@@ -333,14 +344,8 @@ namespace System.Net
         {
             Stream result = null;
             Exception error = null;
-            try
-            {
-                result = File.OpenRead(new Uri(Silverlight.Host.Site, address).LocalPath);
-            }
-            catch (Exception e)
-            {
-                error = e;
-            }
+            try { result = File.OpenRead(new Uri(Silverlight.Host.Site, address).LocalPath); }
+            catch (Exception e) { error = e; }
             OpenReadCompleted?.Invoke(this, new OpenReadCompletedEventArgs(result, error, userToken));
         });
     }
