@@ -1,5 +1,5 @@
-// The short example that does the Silverlight plug-in's part: it starts the application from its
-// output folder, the site of origin, and runs it in real time until standard input ends.
+// The example that does the Silverlight plug-in's part: it starts the application, hands it the mouse
+// input lines of standard input and runs in real time until that ends.
 using System;
 using System.Threading.Tasks;
 using PhotoGalleryWallCSharp;
@@ -11,6 +11,10 @@ while (!line.IsCompleted || line.Result != null)
 {
     if (line.IsCompleted)
     {
+        if (line.Result.Split(' ') is [var action, var name])
+        {
+            Host.Mouse(action, name);
+        }
         line = Task.Run(Console.ReadLine);
     }
     Host.Run(TimeSpan.FromMilliseconds(50), true);

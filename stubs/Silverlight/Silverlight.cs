@@ -1,6 +1,5 @@
-// Stand-in for the Silverlight 2 runtime (the browser plug-in's System.Windows.* and System.Net.WebClient),
-// which no registry serves. It holds only what the page, App, Page.xaml and the host call. Nothing is drawn:
-// what would change on screen is printed as "name.Property = value".
+// Stand-in for the Silverlight 2 runtime and plug-in, which no registry serves: only what the page, App,
+// Page.xaml and the host call. Nothing is drawn; changes are printed.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,28 +11,24 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.Linq;
+using Silverlight;
 
 namespace System.Windows
 {
     public class DependencyProperty
     {
         internal readonly Type Type;
-
         internal DependencyProperty(Type type) { Type = type; }
     }
 
     public class DependencyObject
     {
-        readonly Dictionary<DependencyProperty, object> values = new Dictionary<DependencyProperty, object>();
+        readonly Dictionary<DependencyProperty, object> values = new();
         internal Dictionary<string, DependencyObject> Scope;
-
         public string Name { get; set; }
-
         public void SetValue(DependencyProperty dp, object value) => values[dp] = value;
-
-        public object GetValue(DependencyProperty dp) => values.TryGetValue(dp, out var value) ? value : null;
-
-        public object FindName(string name) => Scope.TryGetValue(name, out var found) ? found : null;
+        public object GetValue(DependencyProperty dp) => values.GetValueOrDefault(dp);
+        public object FindName(string name) => Scope.GetValueOrDefault(name);
 
         internal void Show(string property, object value)
         {
@@ -45,57 +40,53 @@ namespace System.Windows
     }
 
     public class RoutedEventArgs : EventArgs { }
-
     public delegate void RoutedEventHandler(object sender, RoutedEventArgs e);
 
     public class UIElement : DependencyObject
     {
         double opacity = 1;
-
         public double Opacity { get => opacity; set => Show(nameof(Opacity), opacity = value); }
-
         public event Input.MouseEventHandler MouseEnter;
         public event Input.MouseEventHandler MouseLeave;
         public event Input.MouseButtonEventHandler MouseLeftButtonDown;
+
+        internal void OnMouse(string action)
+        {
+            switch (action)
+            {
+                case "enter": MouseEnter?.Invoke(this, new Input.MouseEventArgs()); break;
+                case "leave": MouseLeave?.Invoke(this, new Input.MouseEventArgs()); break;
+                case "click": MouseLeftButtonDown?.Invoke(this, new Input.MouseButtonEventArgs()); break;
+            }
+        }
     }
 
     public class FrameworkElement : UIElement
     {
         public double Width { get; set; }
-
-        public List<DependencyObject> Resources { get; } = new List<DependencyObject>();
-
+        public List<DependencyObject> Resources { get; } = new();
         public event RoutedEventHandler Loaded;
-
         internal void OnLoaded() => Loaded?.Invoke(this, new RoutedEventArgs());
     }
 
     public class StartupEventArgs : EventArgs { }
-
     public delegate void StartupEventHandler(object sender, StartupEventArgs e);
 
     public class Application
     {
         public Application() { Current = this; }
-
         public static Application Current { get; private set; }
-
         public UIElement RootVisual { get; set; }
-
         public event StartupEventHandler Startup;
-
         internal void OnStartup() => Startup?.Invoke(this, new StartupEventArgs());
-
         static readonly Dictionary<string, Type> types = typeof(Application).Assembly.GetExportedTypes().ToDictionary(t => t.Name);
 
         // The XAML loader: Page.xaml is embedded in the component's assembly under its file name.
         public static void LoadComponent(object component, Uri resourceLocator)
         {
             var name = Path.GetFileName(resourceLocator.OriginalString);
-            using (var xaml = component.GetType().Assembly.GetManifestResourceStream(name))
-            {
-                Build(XElement.Load(xaml), component, new Dictionary<string, DependencyObject>(), component);
-            }
+            using var xaml = component.GetType().Assembly.GetManifestResourceStream(name);
+            Build(XElement.Load(xaml), component, new(), component);
         }
 
         static object Build(XElement element, object component, Dictionary<string, DependencyObject> scope, object made = null)
@@ -105,32 +96,27 @@ namespace System.Windows
             item.Scope = scope;
             foreach (var attribute in element.Attributes().Where(a => !a.IsNamespaceDeclaration && a.Name.LocalName != "Class"))
             {
-                string name = attribute.Name.LocalName, text = attribute.Value;
-                int dot = name.IndexOf('.');
-                var handler = type.GetEvent(name);
-                var property = type.GetProperty(name);
-                if (name == "Name")
+                string[] name = attribute.Name.LocalName.Split('.');
+                var handler = type.GetEvent(name[0]);
+                if (name.Length == 2)
                 {
-                    scope[item.Name = text] = item;
-                }
-                else if (dot > 0)
-                {
-                    var attached = (DependencyProperty)types[name.Substring(0, dot)].GetField(name.Substring(dot + 1) + "Property").GetValue(null);
-                    item.SetValue(attached, FromText(text, attached.Type));
+                    var attached = (DependencyProperty)types[name[0]].GetField(name[1] + "Property").GetValue(null);
+                    item.SetValue(attached, FromText(attribute.Value, attached.Type));
                 }
                 else if (handler != null)
                 {
-                    var method = component.GetType().GetMethod(text, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    var method = component.GetType().GetMethod(attribute.Value, BindingFlags.Instance | BindingFlags.NonPublic);
                     handler.AddEventHandler(item, Delegate.CreateDelegate(handler.EventHandlerType, component, method));
-                }
-                else if (property != null)
-                {
-                    property.SetValue(item, FromText(text, property.PropertyType));
                 }
                 else
                 {
-                    throw new InvalidOperationException("Unknown attribute " + name + " on " + element.Name.LocalName);
+                    var property = type.GetProperty(name[0]) ?? throw new InvalidOperationException("Unknown attribute " + name[0]);
+                    property.SetValue(item, FromText(attribute.Value, property.PropertyType));
                 }
+            }
+            if (item.Name != null)
+            {
+                scope[item.Name] = item;
             }
             foreach (var child in element.Elements())
             {
@@ -160,11 +146,8 @@ namespace System.Windows
 namespace System.Windows.Input
 {
     public class MouseEventArgs : RoutedEventArgs { }
-
     public class MouseButtonEventArgs : MouseEventArgs { }
-
     public delegate void MouseEventHandler(object sender, MouseEventArgs e);
-
     public delegate void MouseButtonEventHandler(object sender, MouseButtonEventArgs e);
 }
 
@@ -177,21 +160,18 @@ namespace System.Windows.Controls
 
     public class Panel : FrameworkElement
     {
-        public List<UIElement> Children { get; } = new List<UIElement>();
+        public List<UIElement> Children { get; } = new();
     }
 
     public class Canvas : Panel
     {
-        public static readonly DependencyProperty LeftProperty = new DependencyProperty(typeof(double));
-        public static readonly DependencyProperty TopProperty = new DependencyProperty(typeof(double));
+        public static readonly DependencyProperty LeftProperty = new(typeof(double));
     }
 
     public class TextBlock : FrameworkElement
     {
         string text = "";
-
         public string Text { get => text; set => Show(nameof(Text), text = value); }
-
         public double FontSize { get; set; } = 11;
 
         // Nothing lays text out here: a glyph is taken as half the font size wide.
@@ -204,7 +184,6 @@ namespace System.Windows.Media
     public struct Color
     {
         public byte A, R, G, B;
-
         public override string ToString() => $"#{A:X2}{R:X2}{G:X2}{B:X2}";
     }
 
@@ -218,9 +197,7 @@ namespace System.Windows.Media
     public class SolidColorBrush : Brush
     {
         public SolidColorBrush(Color color) { Color = color; }
-
         public Color Color { get; set; }
-
         public override string ToString() => Color.ToString();
     }
 
@@ -229,7 +206,6 @@ namespace System.Windows.Media
     public class ImageBrush : Brush
     {
         ImageSource imageSource;
-
         public ImageSource ImageSource { get => imageSource; set => Show(nameof(ImageSource), imageSource = value); }
     }
 }
@@ -264,20 +240,17 @@ namespace System.Windows.Media.Animation
 
     public class Storyboard : Timeline
     {
-        public static readonly DependencyProperty TargetNameProperty = new DependencyProperty(typeof(string));
-        public static readonly DependencyProperty TargetPropertyProperty = new DependencyProperty(typeof(string));
-
-        public List<Timeline> Children { get; } = new List<Timeline>();
-
+        public static readonly DependencyProperty TargetNameProperty = new(typeof(string));
+        public static readonly DependencyProperty TargetPropertyProperty = new(typeof(string));
+        public List<Timeline> Children { get; } = new();
         int runs;
-
         public event EventHandler Completed;
 
         // Completes after its Duration (if none, its longest child's): each animation's target takes To.
         public void Begin()
         {
             int run = ++runs;
-            Silverlight.Host.Post(Duration > TimeSpan.Zero ? Duration : Children.Max(c => c.Duration), () =>
+            Host.Post(Duration > TimeSpan.Zero ? Duration : Children.Max(c => c.Duration), () =>
             {
                 if (run == runs)
                 {
@@ -301,11 +274,8 @@ namespace System.Windows.Shapes
     {
         Media.Brush stroke;
         double strokeThickness;
-
         public Media.Brush Fill { get; set; }
-
         public Media.Brush Stroke { get => stroke; set => Show(nameof(Stroke), stroke = value); }
-
         public double StrokeThickness { get => strokeThickness; set => Show(nameof(StrokeThickness), strokeThickness = value); }
     }
 
@@ -329,7 +299,6 @@ namespace System.Net
 
         internal OpenReadCompletedEventArgs(Stream result, Exception error, object userState)
             : base(error, false, userState) { this.result = result; }
-
         public Stream Result { get { RaiseExceptionIfNecessary(); return result; } }
     }
 
@@ -340,11 +309,11 @@ namespace System.Net
         public event OpenReadCompletedEventHandler OpenReadCompleted;
 
         // Reads the file under the site of origin that the relative address names.
-        public void OpenReadAsync(Uri address, object userToken) => Silverlight.Host.Post(TimeSpan.Zero, () =>
+        public void OpenReadAsync(Uri address, object userToken) => Host.Post(TimeSpan.Zero, () =>
         {
             Stream result = null;
             Exception error = null;
-            try { result = File.OpenRead(new Uri(Silverlight.Host.Site, address).LocalPath); }
+            try { result = File.OpenRead(new Uri(Host.Site, address).LocalPath); }
             catch (Exception e) { error = e; }
             OpenReadCompleted?.Invoke(this, new OpenReadCompletedEventArgs(result, error, userToken));
         });
@@ -353,12 +322,11 @@ namespace System.Net
 
 namespace Silverlight
 {
-    // Stand-in for the browser plug-in: it starts the application and runs one queue of timed work on one thread.
+    // The plug-in's part: it starts the application and runs one queue of timed work on one thread.
     public static class Host
     {
-        static readonly List<(TimeSpan Due, long Order, Action Work)> queue = new List<(TimeSpan, long, Action)>();
+        static readonly List<(TimeSpan Due, Action Work)> queue = new();
         static TimeSpan now;
-        static long posted;
         internal static Uri Site;
 
         public static void Start(Application app, string siteOfOrigin)
@@ -383,17 +351,22 @@ namespace Silverlight
             (element as FrameworkElement)?.OnLoaded();
         }
 
-        internal static void Post(TimeSpan delay, Action work) => queue.Add((now + delay, posted++, work));
+        // Mouse input: "enter", "leave" or "click" on the element of that name.
+        public static void Mouse(string action, string name) =>
+            Post(TimeSpan.Zero, () => ((UIElement)((FrameworkElement)Application.Current.RootVisual).FindName(name))?.OnMouse(action));
 
-        // Runs the work that falls due within span, in virtual time or, for the example, in real time.
+        internal static void Post(TimeSpan delay, Action work) => queue.Add((now + delay, work));
+
+        // Runs the work due within span, in virtual or in real time.
         public static void Run(TimeSpan span, bool realTime)
         {
             var end = now + span;
             while (true)
             {
-                var next = queue.Where(w => w.Due <= end).OrderBy(w => w.Due).ThenBy(w => w.Order).FirstOrDefault();
+                // OrderBy is stable: work due at the same time runs in the order it was posted.
+                var next = queue.Where(w => w.Due <= end).OrderBy(w => w.Due).FirstOrDefault();
                 var until = next.Work == null ? end : next.Due;
-                if (realTime && until > now)
+                if (realTime)
                 {
                     Thread.Sleep(until - now);
                 }
