@@ -56,8 +56,9 @@ public class JobTests
     }
 
     [Fact]
-    public void ClickShowsTheThumbnailsPhotoAndTheSlideshowGoesOnFromIt()
+    public void ClickStopsTheTimerShowsTheThumbnailsPhotoAndGoesOnFromIt()
     {
+        Host.Run(TimeSpan.FromSeconds(4.9), false);
         Host.Mouse("click", "image03");
         Host.Run(TimeSpan.FromSeconds(1), false);
         Assert.Equal("Sunrise over Mt. Adams (from Mt. St. Helens)", Text("labelText"));
