@@ -151,11 +151,14 @@ namespace PhotoGalleryWallCSharp
             object sender,
             OpenReadCompletedEventArgs e)
         {
+            if( e.Error != null )
+            {
+                return;
+            }
             BitmapImage bitmapImage = new BitmapImage();
             bitmapImage.SetSource( e.Result );
             // FindName returns null if no element in the XAML has the name passed as UserState,
-            // and the cast and assignment then fail. e.Result is read without checking e.Error, so
-            // a download that failed throws here.
+            // and the cast and assignment then fail.
             ImageBrush imageSource = (ImageBrush) rootCanvas.FindName( e.UserState.ToString() );
             imageSource.ImageSource = bitmapImage;
         }

@@ -42,6 +42,8 @@ public class JobTests
         Assert.All(new[] { "labelText", "labelTextShadow", "labelTextReflection", "labelTextShadowReflection" }, n => Assert.Equal(Photo0Label, Text(n)));
         var label = Find<TextBlock>("labelText");
         Assert.Equal(Find<Canvas>("rightWall").Width / 2 - label.ActualWidth / 2, (double)label.GetValue(Canvas.LeftProperty));
+        Host.Start(new App(), "/"); // no photos there: each download fails and is skipped
+        Host.Run(TimeSpan.FromSeconds(6), false);
     }
 
     [Fact]
