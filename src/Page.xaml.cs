@@ -159,8 +159,8 @@ namespace PhotoGalleryWallCSharp
             bitmapImage.SetSource( e.Result );
             // FindName returns null if no element in the XAML has the name passed as UserState,
             // and the cast and assignment then fail.
-            ImageBrush imageSource = (ImageBrush) rootCanvas.FindName( e.UserState.ToString() );
-            imageSource.ImageSource = bitmapImage;
+            ImageBrush imageBrush = (ImageBrush) rootCanvas.FindName( e.UserState.ToString() );
+            imageBrush.ImageSource = bitmapImage;
         }
 
         private void doSlideshow( object sender, EventArgs args )
