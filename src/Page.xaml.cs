@@ -262,11 +262,11 @@ namespace PhotoGalleryWallCSharp
         {
             timer.Stop();
             Path tempPath = (Path) sender;
-            string imageBrushName = tempPath.Name;
+            string pathName = tempPath.Name;
             // Characters 5 and 6 of the sender's name must be the two-digit index (00 to 15). Any
             // Path wired to this handler needs a name with those digits in that position, or
             // Substring or Int32.Parse throws.
-            string numberString = imageBrushName.Substring(5, 2);
+            string numberString = pathName.Substring(5, 2);
             int imageBrushNumber = Int32.Parse(numberString);
 
             displayImageName = "imageBrush" + numberString;
