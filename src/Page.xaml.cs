@@ -191,14 +191,14 @@ namespace PhotoGalleryWallCSharp
                 nextImageToDisplay = 0;
             }
 
-            String photoFileName = "";
+            String imageBrushName = "";
             if( nextImageToDisplay < 10 )
             {
-                photoFileName = "imageBrush0" + nextImageToDisplay;
+                imageBrushName = "imageBrush0" + nextImageToDisplay;
             }
             else
             {
-                photoFileName = "imageBrush" + nextImageToDisplay;
+                imageBrushName = "imageBrush" + nextImageToDisplay;
             }
 
             labelText.Text = photoLabels[nextImageToDisplay];
@@ -213,8 +213,8 @@ namespace PhotoGalleryWallCSharp
             labelTextReflection.SetValue(Canvas.LeftProperty, distFromCenter);
             labelTextShadowReflection.SetValue(Canvas.LeftProperty, distFromCenter );
             
-            displayImage.ImageSource = ((ImageBrush) rootCanvas.FindName(photoFileName)).ImageSource;
-            displayImagePaneReflectionImage.ImageSource = ((ImageBrush) rootCanvas.FindName(photoFileName)).ImageSource;
+            displayImage.ImageSource = ((ImageBrush) rootCanvas.FindName(imageBrushName)).ImageSource;
+            displayImagePaneReflectionImage.ImageSource = ((ImageBrush) rootCanvas.FindName(imageBrushName)).ImageSource;
             
             fadeInImage.Begin();
         }
@@ -233,7 +233,7 @@ namespace PhotoGalleryWallCSharp
 
             // The brush comes from the clicked thumbnail's name rather than nextImageToDisplay.
             // Both are set together in DisplayImageOnMouseLeftButtonDown.
-            String photoFileName = displayImageName;
+            String imageBrushName = displayImageName;
             
             labelText.Text = photoLabels[nextImageToDisplay];
             labelTextShadow.Text = photoLabels[nextImageToDisplay];
@@ -247,8 +247,8 @@ namespace PhotoGalleryWallCSharp
             labelTextReflection.SetValue(Canvas.LeftProperty, distFromCenter);
             labelTextShadowReflection.SetValue(Canvas.LeftProperty, distFromCenter );
 
-            displayImage.ImageSource = ((ImageBrush) rootCanvas.FindName(photoFileName)).ImageSource;
-            displayImagePaneReflectionImage.ImageSource = ((ImageBrush) rootCanvas.FindName(photoFileName)).ImageSource;
+            displayImage.ImageSource = ((ImageBrush) rootCanvas.FindName(imageBrushName)).ImageSource;
+            displayImagePaneReflectionImage.ImageSource = ((ImageBrush) rootCanvas.FindName(imageBrushName)).ImageSource;
             
             fadeInImage.Begin();
             // The timer was stopped when the thumbnail was clicked. Restarting it here resumes the
