@@ -353,7 +353,7 @@ namespace Silverlight
 
         // Mouse input: "enter", "leave" or "click" on the element of that name.
         public static void Mouse(string action, string name) =>
-            Post(TimeSpan.Zero, () => ((UIElement)((FrameworkElement)Application.Current.RootVisual).FindName(name))?.OnMouse(action));
+            Post(TimeSpan.Zero, () => ((UIElement)Application.Current.RootVisual.FindName(name))?.OnMouse(action));
 
         internal static void Post(TimeSpan delay, Action work) => queue.Add((now + delay, work));
 
